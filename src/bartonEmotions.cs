@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class bartonEmotions : MonoBehaviour {
+	public void setBartonEmotion (string text) {
+	}
+}

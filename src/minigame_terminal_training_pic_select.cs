@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class minigame_terminal_training_pic_select : MonoBehaviour {
+	public void switchParameter () {
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class scene_object : MonoBehaviour {
+	public string sceneObjectName;
+	public string initialState;
+}

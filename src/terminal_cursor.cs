@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class terminal_cursor : MonoBehaviour {
+	public void setNewText (string text) {
+	}
+}

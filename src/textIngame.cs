@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class textIngame : MonoBehaviour {
+	public bool assignText;
+
+	public void assignTextNow () {
+	}
+}
