@@ -105,6 +105,8 @@ public static class Loader
 
 		gi.subtitles = Text("subtitles", ui);
 		gi.subtitles.transform.position = new Vector3(0, -100, 0);
+		gi.subtitles.AddComponent<BoxCollider2D>().size = new Vector2(6.4f, 3.6f);
+		gi.subtitles.AddComponent<buttonHandler>();
 		Make("subtitles_back", gi.subtitles, typeof(SpriteRenderer));
 		gi.onMouseName = Text("onMouseName", ui);
 		gi.onMouseName.transform.position = new Vector3(0, -100, 0);

@@ -174,6 +174,7 @@ public class engine : MonoBehaviour {
 
 		GetComponent<eps>().getEps();
 		loadOptionsFromDisc();
+		GetComponent<socialServices>().init();
 		SceneManager.LoadScene("main_menu");
 		Invoke("gameTimer",60);
 		if(isMusicOn){menuMusic.GetComponent<AudioSource>().Play();}
@@ -629,6 +630,15 @@ public class engine : MonoBehaviour {
 	void Awake () {
 		Instance = this;
 		DontDestroyOnLoad(this);
+		SceneManager.sceneLoaded += sceneLoaded;
+	}
+
+	// a game scene has loaded: its kept state comes back, the music of a loaded game starts
+	void sceneLoaded (Scene scene, LoadSceneMode mode) {
+		if(scene.name=="main_menu"){return;}
+		loadSceneState(scene.name);
+		if(playMusicAfterLoad){startMusicAfterLoad();}
+		game_interface.Instance.refreshResolution();
 	}
 
 	private string nextSceneToChange;

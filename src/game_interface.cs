@@ -109,6 +109,31 @@ public class game_interface : MonoBehaviour
         msgWindow.transform.parent = engine.Instance.rootObj.transform;
     }
 	
+    void Update()
+    {
+        if (Input.GetAxis("Mouse ScrollWheel") != 0.0f)
+            interface_scroll(Input.GetAxis("Mouse ScrollWheel"));
+
+        if (Input.GetMouseButtonDown(1))
+            unselectInventoryObject();
+    }
+
+    /// <summary>
+    /// a click the interface takes: none while blocked, the next phrase while a text is on screen
+    /// </summary>
+    public bool clickTaken()
+    {
+        if (mouseScriptBlocked || falseClickCheck || hidingMsgWindow)
+            return true;
+
+        if (textOnScreen)
+        {
+            checkSubtitlesNextPhrase();
+            return true;
+        }
+        return false;
+    }
+
     public void refreshResolution()
     {
         float sx = Camera.main.pixelWidth;

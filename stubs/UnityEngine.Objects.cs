@@ -40,6 +40,18 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad (Object target) { Host.DontDestroyOnLoad(target); }
 		public static Object[] FindObjectsOfTypeAll (Type type) { return Host.FindObjectsOfTypeAll(type); }
 
+		/// <summary>The first active, enabled component of that type in the scenes (none: null).</summary>
+		public static T FindObjectOfType<T> () where T : Object
+		{
+			foreach (Object o in Host.FindObjectsOfTypeAll(typeof(T)))
+			{
+				Behaviour b = o as Behaviour;
+				Component c = o as Component;
+				if (c != null && !c.gameObject.isAsset && c.gameObject.activeInHierarchy && (b == null || b.enabled)) return (T)o;
+			}
+			return null;
+		}
+
 		public override string ToString () { return name; }
 	}
 
@@ -150,6 +162,20 @@ namespace UnityEngine
 		public T[] GetComponents<T> () { return go.GetComponents<T>(); }
 		public T[] GetComponentsInChildren<T> (bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
 		public Component[] GetComponentsInChildren (Type type, bool includeInactive = false) { return go.GetComponentsInChildren(type, includeInactive); }
+
+		/// <summary>Calls methodName(value) on every MonoBehaviour of this object that has it, as Unity does.</summary>
+		public void SendMessage (string methodName, object value)
+		{
+			foreach (Component c in go.components.ToArray())
+				for (Type t = c.GetType(); c is MonoBehaviour && t != typeof(MonoBehaviour); t = t.BaseType)
+				{
+					MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, new Type[] { value.GetType() }, null);
+					if (m == null) continue;
+					try { m.Invoke(c, new object[] { value }); }
+					catch (TargetInvocationException e) { Host.Error(e.InnerException); }
+					break;
+				}
+		}
 	}
 
 	public class Behaviour : Component
