@@ -152,9 +152,8 @@ public static class Loader
 		GameObject oddy = new GameObject("character");
 		oddy.SetActive(false);
 		oddy.AddComponent<SpriteRenderer>();
-		oddy.AddComponent<Animator>();
-		oddy.AddComponent<character>();
-		Make("oddy_face", oddy, typeof(Animator));
+		oddy.AddComponent<Animator>().Play("stand");
+		oddy.AddComponent<character>().oddyFace = Make("oddy_face", oddy, typeof(Animator)).GetComponent<Animator>();
 		oddy.transform.position = new Vector3(0, -0.6f, 0);
 		oddy.SetActive(true);
 	}

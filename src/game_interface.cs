@@ -1167,6 +1167,7 @@ public class game_interface : MonoBehaviour
     private void objectIsInInterface()
     {
         objectGoesToInterface = false;
+        arrangeInterfaceObjects();
     }
 
     public void arrangeInterfaceObjects()

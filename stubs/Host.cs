@@ -270,6 +270,16 @@ namespace UnityEngine
 
 		internal static void Register (GameObject go) { objects.Add(go); }
 
+		// A new component, its public string fields empty rather than null, as Unity's serializer makes them.
+		internal static Component Create (Type type)
+		{
+			Component c = (Component)Activator.CreateInstance(type, true);
+			if (c is MonoBehaviour)
+				foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (f.FieldType == typeof(string) && f.GetValue(c) == null) f.SetValue(c, string.Empty);
+			return c;
+		}
+
 		internal static void Awake (Component c)
 		{
 			MonoBehaviour b = c as MonoBehaviour;
@@ -336,7 +346,7 @@ namespace UnityEngine
 			foreach (Component c in source.components)
 			{
 				if (c is Transform || c.destroyed) continue;
-				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
+				Component cc = Create(c.GetType());
 				cc.go = copy;
 				copy.components.Add(cc);
 				if (cc is MonoBehaviour) behaviours.Add((MonoBehaviour)cc);

@@ -140,7 +140,7 @@ namespace UnityEngine
 
 		public Component AddComponent (Type type)
 		{
-			Component c = (Component)Activator.CreateInstance(type, true);
+			Component c = Host.Create(type);
 			c.go = this;
 			components.Add(c);
 			if (c is MonoBehaviour) Host.behaviours.Add((MonoBehaviour)c);
