@@ -115,6 +115,8 @@ public static class Loader
 		Text("takenObjectName", gi.itemTaken).transform.localPosition = new Vector3(0, -0.6f, 0);
 		gi.loadingText = Make("loading_text", ui, typeof(TextMesh), typeof(MeshRenderer), typeof(textIngame));
 		Make("loading_text", gi.loadingText, typeof(TextMesh), typeof(MeshRenderer), typeof(textIngame));
+		gi.loadingText.GetComponent<textIngame>().assignText = true;
+		gi.loadingText.transform.GetChild(0).GetComponent<textIngame>().assignText = true;
 		gi.blackIn = Make("blackIn", ui, typeof(SpriteRenderer));
 		gi.skip_button = Button("skip_intro", ui, string.Empty);
 		gi.skip_button.transform.position = new Vector3(2.5f, -1.5f, 0);

@@ -202,7 +202,12 @@ namespace UnityEngine.SceneManagement
 
 		internal static void RaiseSceneLoaded (string name)
 		{
-			if (sceneLoaded != null) sceneLoaded(new Scene(name), LoadSceneMode.Single);
+			if (sceneLoaded == null) return;
+			foreach (Action<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+			{
+				try { handler(new Scene(name), LoadSceneMode.Single); }
+				catch (Exception e) { Host.Error(e); }
+			}
 		}
 
 		internal static void ResetStandIn () { sceneLoaded = null; }
