@@ -175,6 +175,7 @@ public class engine : MonoBehaviour {
 		GetComponent<eps>().getEps();
 		loadOptionsFromDisc();
 		GetComponent<socialServices>().init();
+		saySpecialGreeting();
 		SceneManager.LoadScene("main_menu");
 		Invoke("gameTimer",60);
 		if(isMusicOn){menuMusic.GetComponent<AudioSource>().Play();}

@@ -18,7 +18,7 @@ public class LogicTests
 		E.startNewGame(1);
 		Host.Run(0.1f);
 		E.checkAction("USE", "S1E1_skip_start_cutscene");
-		Host.Run(1.1f);
+		Host.Run(2.5f);	// in the cabin, the start's greeting said
 	}
 
 	static string State (string name) { return GameObject.Find(name).GetComponent<Animator>().stateName; }

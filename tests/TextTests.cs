@@ -48,4 +48,32 @@ public class TextTests
 		Assert.Equal("Загрузка...", game_interface.Instance.loadingText.GetComponent<TextMesh>().text);
 		Assert.Empty(Host.Errors);
 	}
+
+	[Fact]
+	public void EmotionsShowOnOddyAndBartonAndClickReadsTapOnAndroid ()
+	{
+		Game.Boot(() => { Application.systemLanguage = SystemLanguage.English; Application.platform = RuntimePlatform.Android; });
+		engine.Instance.startNewGame(1);
+		Host.Run(0.1f);
+		new GameObject("robot_barton");
+		GameObject barton = new GameObject("char_barton");
+		barton.AddComponent<Animator>();
+		GameObject face = new GameObject("barton_emotions");
+		face.AddComponent<Animator>();
+		face.AddComponent<bartonEmotions>();
+		TextMesh text = game_interface.Instance.subtitles.GetComponent<TextMesh>();
+
+		engine.Instance.checkAction("USE", "S1E1_intercom_no_more_jokes");
+		Assert.Equal("No more intercom jokes, Oddy.", text.text);
+		Assert.Equal("char_barton_talk", barton.GetComponent<Animator>().stateName);
+		Assert.Equal("barton_angry", face.GetComponent<Animator>().stateName);
+		Assert.NotNull(GameObject.Find("sound_robot_talk"));
+		Host.Click(game_interface.Instance.subtitles);
+
+		engine.Instance.checkAction("TALK", "S1E1_lab_pins_nofan");
+		Assert.Equal("The fan is missing. Tap\naround to find one.", text.text);
+		Assert.Equal("sad", GameObject.Find("oddy_face").GetComponent<Animator>().stateName);
+		Assert.NotNull(GameObject.Find("sound_oddy_talk"));
+		Assert.Empty(Host.Errors);
+	}
 }
