@@ -72,6 +72,7 @@ namespace UnityEngine
 			SceneManager.ResetStandIn();
 			Application.ResetStandIn();
 			Cursor.ResetStandIn();
+			SystemInfo.ResetStandIn();
 			if (OnReset != null) OnReset();
 		}
 

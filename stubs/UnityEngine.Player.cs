@@ -131,6 +131,8 @@ namespace UnityEngine
 			}
 			set { id = value; }
 		}
+
+		internal static void ResetStandIn () { id = null; }
 	}
 
 	public enum CursorMode { Auto, ForceSoftware }
