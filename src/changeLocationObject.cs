@@ -3,7 +3,7 @@ using UnityEngine;
 // an exit: a click walks Oddy to its pivot and uses it; pointing at it shows the exit cursor
 public class changeLocationObject : MonoBehaviour {
 	void OnMouseDown () {
-		if (game_interface.Instance.clickTaken() || game_interface.Instance.isActionPerformed) return;
+		if (game_interface.Instance.clickTaken()) return;
 		game_interface.Instance.interface_button_clicked(gameObject);
 	}
 

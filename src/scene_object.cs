@@ -6,7 +6,7 @@ public class scene_object : MonoBehaviour {
 	public string initialState;
 
 	void OnMouseDown () {
-		if (game_interface.Instance.clickTaken() || game_interface.Instance.isActionPerformed) return;
+		if (game_interface.Instance.clickTaken()) return;
 		game_interface.Instance.scene_object_clicked(gameObject);
 	}
 
