@@ -86,6 +86,7 @@ public static class Loader
 		Button("pause_button", shift, string.Empty).transform.position = new Vector3(-2.9f, 1.5f, 0);
 		gi.tips_button = Make("tips", shift);
 		Button("help_button", gi.tips_button, string.Empty).transform.position = new Vector3(-2.9f, 1.1f, 0);
+		Button("hint_button", shift, string.Empty).transform.position = new Vector3(-2.9f, 0.7f, 0);
 		gi.inventory_item_active = Make("inventory_item_active", shift, typeof(SpriteRenderer));
 		gi.holdInventoryBar = Make("holdInventoryBar", shift, typeof(Animator));
 		gi.task = Make("task", shift, typeof(Animator));
@@ -130,6 +131,7 @@ public static class Loader
 		gi.cursorExit = new Texture2D(32, 32) { name = "cursorExit" };
 		gi.mark_item = Host.Prefab("mark_item");
 		gi.mark_item.AddComponent<SpriteRenderer>();
+		gi.mark_item.AddComponent<destroyMark>();
 		gi.mark_item_on_use = Host.Prefab("mark_item_on_use");
 		gi.mark_item_on_use.AddComponent<SpriteRenderer>();
 		for (int i = 0; i < Items.Length; i++)

@@ -15,7 +15,7 @@ public static class MainMenuScene
 		Loader.Make("mm_fb_en", menu, typeof(SpriteRenderer)).transform.position = new Vector3(2.9f, -1.5f, 0);
 		Loader.Make("mm_vk_ru", menu, typeof(SpriteRenderer)).transform.position = new Vector3(2.9f, -1.5f, 0);
 
-		GameObject main = Page(menu, "main_screen", "main_menu_start_episode1", "main_menu_start_episode2", "button_continue_game", "button_save_load", "button_options", "button_close");
+		GameObject main = Page(menu, "main_screen", "main_menu_start_episode1", "main_menu_start_episode2", "button_continue_game", "button_save_load", "button_options", "button_close", "main_menu_start_episode9");
 		Loader.Text("price", main.transform.GetChild(0).gameObject);
 		Loader.Text("price", main.transform.GetChild(1).gameObject);
 		Page(menu, "save_load", "button_save", "button_load", "button_back");

@@ -10,6 +10,7 @@ public class buttonHandler : MonoBehaviour {
 		if (gi.clickTaken()) return;
 		if (gameObject == gi.itemTaken) { gi.showItemInInventory(); return; }
 		if (gameObject == gi.msgWindow) { gi.hideMessage(); return; }
+		if (name == "hint_button") { gi.markObjects(); return; }
 		if (GetComponent<FacebookShareScore>() != null) { GetComponent<FacebookShareScore>().ShareScoreOnFB(engine.Instance.gameTime); return; }
 		if (transform.root.name == "scene_mainmenu") {
 			transform.root.GetComponent<mainmenu>().pressMenuButton(name, slotNum);
@@ -27,6 +28,11 @@ public class buttonHandler : MonoBehaviour {
 			if (send<S1E1_training_room_minigame_box>(gameObject) || send<S1E2_minigame_card>(gameObject) || send<S1E2_minigame_console>(gameObject) || send<S1E2_minigame_map>(gameObject)) return;
 		}
 		gi.interface_button_clicked(gameObject);
+	}
+
+	// the hint button: the marks go when it is released
+	void OnMouseUp () {
+		if (name == "hint_button") game_interface.Instance.deMarkObjects();
 	}
 
 	bool send<T> (object value) where T : MonoBehaviour {

@@ -20,6 +20,7 @@ public class character : MonoBehaviour {
 	}
 
 	void Update () {
+		standAfterTalk();
 		if (!moving) return;
 		Vector2 pos = Vector2.MoveTowards(transform.position, movePoint, speed * Time.deltaTime);
 		transform.position = new Vector3(pos.x, pos.y, transform.position.z);
@@ -35,7 +36,7 @@ public class character : MonoBehaviour {
 			return;
 		}
 		game_interface gi = game_interface.Instance;
-		if (gi.currentAction == string.Empty) return;
+		if (gi.currentAction == string.Empty || gi.currentObject.transform.position != objectPosition) return;
 		string objectName = gi.currentObject.name;
 		if (gi.currentObject.GetComponent<scene_object>() != null) objectName = gi.currentObject.GetComponent<scene_object>().sceneObjectName;
 		if (gi.currentObject.GetComponent<inventory_object>() != null) objectName = gi.currentObject.GetComponent<inventory_object>().sceneObjectName;
@@ -81,7 +82,14 @@ public class character : MonoBehaviour {
 	}
 
 	public bool checkCurrentCharState (string state) {
+		standAfterTalk();
 		return anim.GetCurrentAnimatorStateInfo(0).IsName(state);
+	}
+
+	// in Unity his talk clip ends: once no text is on screen, a talking Oddy stands
+	void standAfterTalk () {
+		if (game_interface.Instance.textOnScreen) return;
+		if (anim.GetCurrentAnimatorStateInfo(0).IsName("char_talk") || anim.GetCurrentAnimatorStateInfo(0).IsName("char_talk_noblink")) anim.Play("stand");
 	}
 
 	// the text's [[emo%NAME]] tag: NAME plays on his face

@@ -637,7 +637,7 @@ public class engine : MonoBehaviour {
 	// a game scene has loaded: its kept state comes back, the music of a loaded game starts
 	void sceneLoaded (Scene scene, LoadSceneMode mode) {
 		if(scene.name=="main_menu"){return;}
-		loadSceneState(scene.name);
+		if(sceneInited[getCurrentSceneNum(scene.name)]){loadSceneState(scene.name);}
 		if(playMusicAfterLoad){startMusicAfterLoad();}
 		game_interface.Instance.refreshResolution();
 	}
@@ -932,6 +932,7 @@ public class engine : MonoBehaviour {
 		
 		if(globalQuestVariables[CURRENT_EPISODE]<6 && Instance.epsD[globalQuestVariables[CURRENT_EPISODE]]==0 &&	Application.platform==RuntimePlatform.Android){
 			game_interface.Instance.showMessage("Episode not purchased.\n Please purchase or restore");
+			gameLaunched=false;currentScene="main_menu";
 			return;
 		}
 		

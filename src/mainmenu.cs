@@ -47,7 +47,7 @@ public class mainmenu : MonoBehaviour {
 		e.playSoundByID("button");
 		if (buttonName.StartsWith("main_menu_start_episode")) {
 			int epNum = int.Parse(buttonName.Replace("main_menu_start_episode", ""));
-			if (e.epsD[epNum] == 1) {
+			if (epNum >= e.epsD.Length || e.epsD[epNum] == 1) {
 				e.menuMusic.GetComponent<AudioSource>().Stop();
 				e.startNewGame(epNum);
 			} else e.GetComponent<eps>().callEpisode(epNum);
@@ -87,6 +87,7 @@ public class mainmenu : MonoBehaviour {
 		if (buttonName == "option_music") {
 			e.isMusicOn = !e.isMusicOn;
 			if (e.isMusicOn) e.menuMusic.GetComponent<AudioSource>().Play(); else e.menuMusic.GetComponent<AudioSource>().Stop();
+			if (!e.isMusicOn) e.GetComponent<soundManager>().serviceStopAllMusic();
 		}
 		if (buttonName == "option_tips") e.isTipsOn = !e.isTipsOn;
 		if (buttonName == "option_speech") e.isVoiceOn = !e.isVoiceOn;
@@ -98,6 +99,7 @@ public class mainmenu : MonoBehaviour {
 		if (buttonName == "option_achievements") e.GetComponent<socialServices>().showAchievements();
 		e.saveOptionsToDisc();
 		refreshOptions();
+		refreshEps();
 	}
 
 	public void makeActive (string screen) {

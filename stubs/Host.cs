@@ -176,7 +176,7 @@ namespace UnityEngine
 		/// <summary>A key pressed for one frame, by Unity's name ("left", "space", "escape", "enter"...).</summary>
 		public static void Press (string keyName) { Press(Input.KeyFromName(keyName)); }
 
-		/// <summary>A left click: the pointer goes to go, OnMouseDown in one frame, OnMouseUp(AsButton) in the next.
+		/// <summary>A left click: the pointer rests on go for a frame, OnMouseDown in the next, OnMouseUp(AsButton) in the one after.
 		/// go null clicks an empty place. Returns false (and sends nothing) when go has no enabled collider.</summary>
 		public static bool Click (GameObject go)
 		{
@@ -245,6 +245,7 @@ namespace UnityEngine
 			if (go != null)
 			{
 				PointAt(go);
+				Frame();	// the pointer is over go a frame before the button goes down
 				mouseMessages.Add(new KeyValuePair<GameObject, string>(go, "OnMouseDown"));
 			}
 			mouseDown[button] = true;

@@ -235,9 +235,10 @@ namespace UnityEngine
 		}
 		public Vector3 localPosition { get { return local; } set { local = value; } }
 		public Vector3 localScale { get { return scale; } set { scale = value; } }
-		public Vector3 eulerAngles { get { return euler; } set { euler = value; } }
-		public Vector3 localEulerAngles { get { return euler; } set { euler = value; } }
-		public Quaternion rotation { get { return Quaternion.Euler(euler.x, euler.y, euler.z); } set { euler = value.eulerAngles; } }
+		// as Unity reports them: each angle in 0..360
+		public Vector3 eulerAngles { get { return euler; } set { euler = new Vector3(Angle(value.x), Angle(value.y), Angle(value.z)); } }
+		public Vector3 localEulerAngles { get { return euler; } set { eulerAngles = value; } }
+		public Quaternion rotation { get { return Quaternion.Euler(euler.x, euler.y, euler.z); } set { eulerAngles = value.eulerAngles; } }
 		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
 
 		public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
@@ -268,7 +269,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		public void Rotate (float xAngle, float yAngle, float zAngle) { euler = euler + new Vector3(xAngle, yAngle, zAngle); }
+		public void Rotate (float xAngle, float yAngle, float zAngle) { eulerAngles = euler + new Vector3(xAngle, yAngle, zAngle); }
+
+		static float Angle (float a) { a %= 360f; return a < 0 ? a + 360f : a; }
 
 		public IEnumerator GetEnumerator () { return children.ToArray().GetEnumerator(); }
 	}

@@ -44,7 +44,7 @@ public class CharacterTests
 	[Fact]
 	public void WalksToThePivotAndTheLookAnswersOnlyOnArrival ()
 	{
-		Quest.Start(Quest.Line("LOOK", "shelf", Phrase));
+		Quest.Start(Quest.Line("LOOK", "shelf", Phrase) + Quest.Line("LOOK", "box", Phrase));
 		Animator oddy = character.Instance.GetComponent<Animator>();
 		Quest.Choose("shelf", "look");
 		Host.Run(0.5f);
@@ -57,6 +57,16 @@ public class CharacterTests
 		Assert.True(Quest.Ran(Phrase));
 		Assert.Equal("char_talk", oddy.stateName.Replace("_noblink", string.Empty));
 		Assert.Equal("Nothing special.", game_interface.Instance.subtitles.GetComponent<TextMesh>().text);
+		Host.Click(game_interface.Instance.subtitles);
+
+		// on his way to the shelf the player looks at the box: said at once, and not again on arrival
+		oddy.transform.position = new Vector3(0, -0.6f, 0);
+		Quest.Choose("shelf", "look");
+		Quest.Choose("box", "look");
+		Assert.Equal(2, Host.Log.FindAll(l => l == "Implement action:" + Phrase).Count);
+		Host.Run(2f);
+		Assert.Equal(2.5f, oddy.transform.position.x, 3);
+		Assert.Equal(2, Host.Log.FindAll(l => l == "Implement action:" + Phrase).Count);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -1,4 +1,5 @@
 // Clicks (issue 7): scene objects, items, exits and buttons, as the player gives them.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -107,6 +108,23 @@ public class ClickTests
 		Assert.Empty(Host.Errors);
 	}
 
+	static Vector3[] Marks ()
+	{
+		return Object.FindObjectsOfTypeAll(typeof(GameObject)).Where(o => o.name == "mark_item(Clone)").Select(o => ((GameObject)o).transform.position).ToArray();
+	}
+
+	[Fact]
+	public void TheHintButtonHeldMarksEachClickableObjectAndReleasedTheMarksGo ()
+	{
+		Quest.Start(string.Empty);
+		Vector3[] held = null;
+		Host.After(0.2f, () => held = Marks());
+		Assert.True(Host.Hold(GameObject.Find("hint_button"), 0.5f));
+		Assert.Equal(new[] { Game.Find("box").transform.position, Game.Find("shelf").transform.position }, held);
+		Assert.Empty(Marks());
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void ANewTaskAndATipShowAndMouseBlockStopsClicks ()
 	{
@@ -121,6 +139,17 @@ public class ClickTests
 		Host.Click(gi.subtitles);
 		Host.Run(0.2f);
 		Assert.False(gi.textOnScreen);
+		Assert.Equal("stand", character.Instance.GetComponent<Animator>().stateName);
+		Host.Click(GameObject.Find("help_button"));	// his phrase over, he stands and says the tip again
+		Assert.True(gi.textOnScreen);
+		Assert.Equal(textBase.Instance.getTextByID("nextTip_1^dialogSet^1"), Text(gi.subtitles));
+		Host.Click(gi.subtitles);
+		Host.Run(300f);	// five idle minutes: the end of his next phrase brings a tip
+		engine.Instance.debugAction("TALK(default_look^dialogSet^1)");
+		Host.Click(gi.subtitles);
+		Assert.True(gi.textOnScreen);
+		Host.Click(gi.subtitles);
+		Host.Run(0.2f);
 
 		Quest.Choose("box", "look");
 		Host.Run(1f);

@@ -6,7 +6,7 @@ using Xunit;
 public class MainMenuTests
 {
 	// clicks a shown button (slot: the save slot button with that slotNum) and lets the game run
-	static void Press (string name, int slot = 0)
+	public static void Press (string name, int slot = 0)
 	{
 		GameObject button = GameObject.Find(name);
 		foreach (buttonHandler b in Object.FindObjectsOfTypeAll(typeof(buttonHandler)))
@@ -37,6 +37,13 @@ public class MainMenuTests
 		Assert.Equal("S1E1_start_cutscene_01", SceneManager.GetActiveScene().name);
 		Assert.False(MenuMusic.isPlaying);
 		Assert.Equal(1, GameObject.Find("sound_track").GetComponent<AudioSource>().volume);
+
+		// episode 9 is no purchase item: its button starts it, and its AFTER line runs at the cutscene's end
+		Press("pause_button");
+		Press("main_menu_start_episode9");
+		Assert.Equal("game_scene", SceneManager.GetActiveScene().name);
+		engine.Instance.checkAction("AFTER", "AFTER");
+		Assert.Equal("Here we go.", game_interface.Instance.subtitles.GetComponent<TextMesh>().text);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -93,6 +100,7 @@ public class MainMenuTests
 		Press("option_tips");
 		Press("option_speech");
 		Press("option_lang_ru");
+		Assert.Equal("Куплено", Game.Find("main_menu_start_episode1").transform.GetChild(0).GetComponent<TextMesh>().text);
 
 		Game.Boot(() => Application.systemLanguage = SystemLanguage.English, disc);
 		Assert.False(engine.Instance.isMusicOn || engine.Instance.isTipsOn || engine.Instance.isVoiceOn || MenuMusic.isPlaying);

@@ -1,5 +1,6 @@
 // Jobs 21-31: the minigames in scenes built as theirs would be, played through the loop and clicks.
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -175,6 +176,7 @@ public class MinigameTests
 		click(pin(0));
 		Assert.Equal(5, b.GetComponent<SpriteRenderer>().sortingOrder);
 		click(F("stock"));
+		Assert.Equal(F("stock").transform.position.x, b.transform.position.x, 3);
 		click(a);
 		click(pin(2));
 		click(b);
@@ -252,6 +254,7 @@ public class MinigameTests
 		}, On("USE", "S1E2_minigame_card_victory", 28));
 		Transform slots = F("objects").transform;
 		Func<int, GameObject> card = i => slots.GetChild(i).GetChild(0).gameObject;
+		Assert.Contains(Enumerable.Range(0, 8), i => card(i).name != slots.GetChild(i).name);	// shuffled
 		GameObject first = card(0);
 		Host.Click(first);
 		Assert.Equal(first.transform.position, F("select").transform.position);
@@ -284,6 +287,8 @@ public class MinigameTests
 		Host.Click(F("check"));
 		Assert.Equal("S1E2_minigame_console_wrong", State("lampSet"));
 		Host.Run(4.5f);
+		for (int k = 0; k < 12; k++) Host.Click(F("block12"));
+		Assert.Equal("A", letter(12));	// past L, back to A
 		string code = "EJIDAHKGLBCF";
 		for (int i = 0; i < 12; i++)
 			for (int k = 0; k < code[i] - 'A'; k++) Host.Click(F("block" + (i + 1)));
@@ -347,7 +352,7 @@ public class MinigameTests
 		GameObject ship = F("ship");
 		Vector3 start = ship.transform.position;
 		Host.Click(F("compass"));
-		Assert.Equal(-45f, F("compass").transform.eulerAngles.z);
+		Assert.Equal(315f, F("compass").transform.eulerAngles.z);
 		Host.Click(ship);
 		Host.Click(F("cell_1"));
 		Assert.Equal(F("cell_1").transform.position.x, ship.transform.position.x, 3);

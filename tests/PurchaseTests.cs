@@ -45,10 +45,14 @@ public class PurchaseTests
 		Assert.Empty(FB.StandInPurchases);
 		Assert.Empty(AppsFlyer.StandInEvents);
 
-		engine.Instance.loadGameFromDisc(1);
-		Host.Run(0.1f);
+		MainMenuTests.Press("button_save_load");
+		MainMenuTests.Press("button_load");
+		MainMenuTests.Press("button_save_slot", 1);
 		Assert.StartsWith("Episode not purchased", Message());
+		MainMenuTests.Press("button_back");
+		MainMenuTests.Press("button_continue_game");
 		Assert.Equal("main_menu", SceneManager.GetActiveScene().name);
+		Assert.True(engine.Instance.menuMusic.GetComponent<AudioSource>().isPlaying);
 		Assert.Empty(Host.Errors);
 	}
 

@@ -74,6 +74,17 @@ public class SoundTests
 		Assert.Equal(1f, music.volume);
 		Assert.Single(engine.Instance.soundContainer.GetComponentsInChildren<isMusic>());
 
+		// music off in the pause ends the game's music too; on again, Continue brings it back at full volume
+		foreach (bool on in new[] { false, true }) {
+			foreach (string b in new[] { "pause_button", "button_options", "option_music", "button_back", "button_continue_game" }) {
+				Assert.True(Host.Click(GameObject.Find(b)), b);
+				Host.Run(0.6f);
+			}
+			Assert.Equal(on ? 1 : 0, engine.Instance.soundContainer.GetComponentsInChildren<isMusic>().Length);
+		}
+		music = GameObject.Find("sound_lab_music").GetComponent<AudioSource>();
+		Assert.Equal(1f, music.volume);
+
 		engine.Instance.debugAction("MUSIC_STOP(lab_music)");
 		Host.Run(0.5f);
 		Assert.InRange(music.volume, 0.1f, 0.9f);

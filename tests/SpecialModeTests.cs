@@ -61,6 +61,11 @@ public class SpecialModeTests
 		Assert.Equal("Speech speed: 0.2", Host.Log.Last());
 		Assert.Equal(T("special_mode_mainmenu_start"), Key("right", 2f));	// 8 letters at 0.2: 2.7 s
 		Assert.True(Speaker.StandInIsSpeaking);
+
+		// the load screen says a slot with its date
+		Host.Run(1f);
+		foreach (string key in new[] { "right", "return", "right", "return" }) Key(key, 15f);
+		Assert.Equal(new[] { "Slot one", "Slot one, saved empty" }, Key("right", 10f));
 		Assert.Empty(Host.Errors);
 	}
 

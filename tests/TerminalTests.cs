@@ -54,6 +54,7 @@ public class TerminalTests
 		for (int i = 0; i < 8; i++) M("volume", t.volumes, typeof(SpriteRenderer));
 		B("intercom_volume_minus", t.testIntercomScreen);
 		B("intercom_volume_plus", t.testIntercomScreen);
+		B("S1E1_lab_hanged_terminal_intercom_test", t.testIntercomScreen);
 		t.serviceCameraButton = M("serviceCamera", S("serviceScreen"));
 		for (int i = 0; i < 8; i++) t.messButtons[i] = B("S1E1_minigame_mess_room_light_0" + (i / 2 + 1) + (i % 2 == 0 ? "_on" : "_off"), S("messRoomScreen"));
 		B("lab_light", S("serviceLabScreen")).AddComponent<minigame_terminal_room_parameters>().variableName = "S1E1_LAB_LIGHT";
@@ -102,6 +103,13 @@ public class TerminalTests
 		for (int i = 0; i < 8; i++) Click("intercom_volume_plus");
 		Assert.Equal(8, Q[engine.INTERCOM_VOLUME]);
 		Assert.All(t.volumes.GetComponentsInChildren<SpriteRenderer>(), v => Assert.Equal(1f, v.color.a));
+		// the first test gives the intercom's phrase; once it has ended, Barton's
+		Click("S1E1_lab_hanged_terminal_intercom_test");
+		Assert.Equal(Text("S1E1_lab_intercom_test", 30), Mesh(game_interface.Instance.subtitles).text);
+		Read();
+		Click("S1E1_lab_hanged_terminal_intercom_test");
+		Assert.Equal("No more intercom jokes, Oddy.", Mesh(game_interface.Instance.subtitles).text);
+		Read();
 
 		Click("S1E1_terminal_menu_service");
 		Click("S1E1_minigame_service_settings");

@@ -26,8 +26,7 @@ public class TextTests
 		Host.Click(subtitles);
 		Assert.False(game_interface.Instance.textOnScreen);
 		Assert.Equal(-100, subtitles.transform.position.y);
-		Host.Run(1.1f);	// the dialog over, the AFTER action of the start cutscene runs
-		Assert.Equal("S1E1_cabin", engine.Instance.currentScene);
+		Assert.Equal(1, engine.Instance.globalQuestVariables[engine.S1E1_ALLOWED]);	// the dialog over, its AFTER action ran
 		Assert.Empty(Host.Errors);
 	}
 
