@@ -6,7 +6,7 @@ using Xunit;
 public class MainMenuTests
 {
 	// clicks a shown button (slot: the save slot button with that slotNum) and lets the game run
-	public static void Press (string name, int slot = 0)
+	internal static void Press (string name, int slot = 0)
 	{
 		GameObject button = GameObject.Find(name);
 		foreach (buttonHandler b in Object.FindObjectsOfTypeAll(typeof(buttonHandler)))
