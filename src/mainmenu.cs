@@ -86,8 +86,8 @@ public class mainmenu : MonoBehaviour {
 		engine e = engine.Instance;
 		if (buttonName == "option_music") {
 			e.isMusicOn = !e.isMusicOn;
-			if (e.isMusicOn) e.menuMusic.GetComponent<AudioSource>().Play(); else e.menuMusic.GetComponent<AudioSource>().Stop();
-			if (!e.isMusicOn) e.GetComponent<soundManager>().serviceStopAllMusic();
+			if (e.isMusicOn) e.menuMusic.GetComponent<AudioSource>().Play();
+			else { e.menuMusic.GetComponent<AudioSource>().Stop(); e.GetComponent<soundManager>().serviceStopAllMusic(); }
 		}
 		if (buttonName == "option_tips") e.isTipsOn = !e.isTipsOn;
 		if (buttonName == "option_speech") e.isVoiceOn = !e.isVoiceOn;

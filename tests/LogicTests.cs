@@ -56,8 +56,7 @@ public class LogicTests
 		character.Instance.transform.position = new Vector3(1.5f, -0.6f, 0);
 		E.changeScene("S1E1_cabin");
 		Host.Run(0.1f);
-		Host.Click(GameObject.Find("pause_button"));
-		Host.Run(0.1f);
+		MainMenuTests.Press("pause_button");
 		MainMenuTests.Press("main_menu_start_episode1");
 		Assert.Equal("normal", State("box"));
 		Assert.Equal(0f, character.Instance.transform.position.x);
