@@ -158,7 +158,7 @@ public class MyIAPManager  : IStoreListener
 		string product = "com.talrinix.game.free.odysseus1.episode" + epNum.ToString ();
 
 		if (initOk) {
-			rc = controller.products.WithID(product).metadata.localizedPrice +  controller.products.WithID(product).metadata.isoCurrencyCode;
+			rc = controller.products.WithID(product).metadata.localizedPrice + " " + controller.products.WithID(product).metadata.isoCurrencyCode;
 		}
 
 		return rc;

@@ -77,7 +77,7 @@ public class S1E1_flashback_minigame_video : MonoBehaviour
 				else
 				oddy.GetComponent<Animator>().Play("normal");
 	
-				robotMove();
+				if(victory == false) robotMove();
 			}
 		}
 		

@@ -14,6 +14,10 @@ public class TestVoice : MonoBehaviour {
 	void Start () {
 		Speaker.OnSpeakComplete += speakCompleteMethod;
 	}
+
+	void OnDestroy () {
+		Speaker.OnSpeakComplete -= speakCompleteMethod;
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -515,7 +515,7 @@ public class game_interface : MonoBehaviour
         {            
             currentInventoryOffset -= 7;
             if (currentInventoryOffset < 0)
-                currentInventoryOffset = (Mathf.CeilToInt(getInventoryRealLength() / 7)) * 7;
+                currentInventoryOffset = ((getInventoryRealLength() - 1) / 7) * 7;
             arrangeInterfaceObjects();
         }
     }
@@ -606,7 +606,7 @@ public class game_interface : MonoBehaviour
             engine.Instance.playSoundByID("button");
             currentInventoryOffset -= 7;
             if (currentInventoryOffset < 0)
-                currentInventoryOffset = (Mathf.CeilToInt(getInventoryRealLength() / 7)) * 7;
+                currentInventoryOffset = ((getInventoryRealLength() - 1) / 7) * 7;
             arrangeInterfaceObjects();
         }
 
@@ -1202,7 +1202,7 @@ public class game_interface : MonoBehaviour
             }
         }
 
-        for (int i = currentInventoryOffset; i < currentInventoryOffset + 7; i++)
+        for (int i = currentInventoryOffset; i < currentInventoryOffset + 7 && i < inventory.Length; i++)
         {
             if (inventory[i] != null)
             {
@@ -1246,7 +1246,7 @@ public class game_interface : MonoBehaviour
             if (inventory[i] == null)
                 return i;
         }
-        return 0;
+        return inventory.Length - 1;
     }
 
     public void showLoadingText()

@@ -283,7 +283,7 @@ public class setSubtitles : MonoBehaviour {
 			Vector3 posInWorldRight = Camera.main.WorldToScreenPoint(new Vector3(cur_selected_object.transform.position.x + textObject.GetComponent<Renderer>().bounds.size.x/2, cur_selected_object.transform.position.y));
 			Vector3 middleScreen = Camera.main.ScreenToWorldPoint(new Vector3(Camera.main.pixelWidth, Camera.main.pixelHeight, 0));
 
-			if (posInWorldLeft.x < -middleScreen.x) {
+			if (posInWorldLeft.x < 0) {
 				textObject.transform.position = new Vector2(Camera.main.ScreenToWorldPoint(new Vector3(-middleScreen.x, textObject.transform.position.y, textObject.transform.position.z)).x + 0.5f + textObject.GetComponent<Renderer>().bounds.size.x/2 , textObject.transform.position.y);
 			}
 

@@ -4,7 +4,7 @@ public class specialMode : MonoBehaviour {
 	public int currentSpecialSceneItem;
 	public int currentSpecialInventoryItem;
 	private int specialStartCounter;
-	private string specialCurrentMenuItem;
+	private string specialCurrentMenuItem=string.Empty;
 	private bool specialAtTheInventory;
 	private int specialMenuCounter=1;
 	private bool specialFirstEnter=true;
@@ -196,6 +196,7 @@ public class specialMode : MonoBehaviour {
 					if (game_interface.Instance.inventory[currentSpecialInventoryItem]==null) { engine.Instance.textToVoice.GetComponent<TestVoice>().sayText("special_inventory_empty");} else engine.Instance.textToVoice.GetComponent<TestVoice>().sayText(game_interface.Instance.inventory[currentSpecialInventoryItem].GetComponent<inventory_object>().sceneObjectName);
 			}
 		}
+		if (specialAtTheInventory && game_interface.Instance.inventory[currentSpecialInventoryItem]==null && (buttonType=="space" || buttonType=="enter" || buttonType=="up")){ engine.Instance.textToVoice.GetComponent<TestVoice>().sayText("special_inventory_empty"); return; }
 		if (buttonType=="space"){
 				if (!specialAtTheInventory){
 					game_interface.Instance.currentObject=currentSceneItems[currentSpecialSceneItem];
@@ -239,6 +240,7 @@ public class specialMode : MonoBehaviour {
 				engine.Instance.textToVoice.GetComponent<TestVoice>().sayText(game_interface.Instance.currentInventoryActiveObject.GetComponent<inventory_object>().sceneObjectName);
 				engine.Instance.textToVoice.GetComponent<TestVoice>().sayText("special_inventory_item_apply_02");
 				if (!specialAtTheInventory){
+					if (currentSceneItems[currentSpecialSceneItem].GetComponent<changeLocationObject>()!=null) return;
 					engine.Instance.textToVoice.GetComponent<TestVoice>().sayText(currentSceneItems[currentSpecialSceneItem].GetComponent<scene_object>().sceneObjectName);
 					game_interface.Instance.scene_object_clicked(currentSceneItems[currentSpecialSceneItem]);
 				} else {
@@ -306,7 +308,7 @@ public class specialMode : MonoBehaviour {
 	}
 	// Update is called once per frame
 	void Update () {
-		if ((Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown("left") || Input.GetKeyDown("right") || Input.GetKeyDown(KeyCode.Return) || Input.GetKey("enter") || Input.GetKeyDown(KeyCode.J) || Input.GetKeyDown("up") || Input.GetKeyDown("down") || Input.GetKeyDown(KeyCode.F)) && engine.Instance.specialMode) {
+		if ((Input.GetKeyDown(KeyCode.Space) || Input.GetKeyDown("left") || Input.GetKeyDown("right") || Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown("enter") || Input.GetKeyDown(KeyCode.J) || Input.GetKeyDown("up") || Input.GetKeyDown("down") || Input.GetKeyDown(KeyCode.F)) && engine.Instance.specialMode) {
 			if (engine.Instance.specialIsSpeaking){
 				engine.Instance.playSoundByID("special_error");
 				return;
@@ -370,7 +372,7 @@ public class specialMode : MonoBehaviour {
 					checkedSpecialSceneControl("right");
 				}
 			}
-			if (Input.GetKeyDown(KeyCode.Return) || Input.GetKey("enter")){
+			if (Input.GetKeyDown(KeyCode.Return) || Input.GetKeyDown("enter")){
 				if (engine.Instance.currentScene=="main_menu"){
 					checkSpecialMainMenuEnter ();
 				} else {

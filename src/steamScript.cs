@@ -8,6 +8,7 @@ public class steamScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		if (SteamManager.Initialized){
+			m_GameID = new CGameID(SteamUtils.GetAppID());
 			string name = SteamFriends.GetPersonaName();
 			if (!m_bRequestedStats)
 			{

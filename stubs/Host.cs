@@ -164,12 +164,12 @@ namespace UnityEngine
 		/// <summary>Puts the mouse pointer at a screen position.</summary>
 		public static void MouseAt (Vector3 screenPosition) { mousePosition = screenPosition; }
 
-		/// <summary>A key pressed for one frame (by KeyCode).</summary>
-		public static void Press (KeyCode key)
+		/// <summary>A key pressed for one frame, or held down for some frames (by KeyCode).</summary>
+		public static void Press (KeyCode key, int frames = 1)
 		{
 			keysDown.Add(key);
 			keysHeld.Add(key);
-			Frame();
+			for (int i = 0; i < frames; i++) Frame();
 			keysHeld.Remove(key);
 		}
 

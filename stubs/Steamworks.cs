@@ -62,6 +62,12 @@ namespace Steamworks
 		}
 	}
 
+	public static class SteamUtils
+	{
+		// No Steam app runs here: its id is 0, the game id the callbacks report.
+		public static ulong GetAppID() { return 0; }
+	}
+
 	public static class SteamUserStats
 	{
 		static readonly List<string> achievements = new List<string>();

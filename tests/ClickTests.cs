@@ -82,6 +82,25 @@ public class ClickTests
 	}
 
 	[Fact]
+	public void FourteenItemsGoBackToTheirLastPageAndAFifteenthOpensAThird ()
+	{
+		string take = string.Empty;
+		for (int i = 0; i < 14; i++) take += (i > 0 ? "," : string.Empty) + "TAKE(" + Loader.Items[i % 10] + ")";
+		Quest.Start(Quest.Line("USE", "box", take) + Quest.Line("USE", "shelf", "TAKE(inv_card)"));
+		Quest.Choose("box", "use");
+		Host.Click(gi.itemTaken);
+		Host.Click(GameObject.Find("inventory_button_up"));
+		Assert.Equal(7, gi.currentInventoryOffset);	// items 7..13, not an empty page
+		Quest.Choose("shelf", "use");
+		Host.Run(3f);
+		Host.Click(gi.itemTaken);
+		Host.Wheel(1);
+		Assert.Equal(14, gi.currentInventoryOffset);
+		Assert.Equal(GameObject.Find("inventory_back_square").transform.position.x + 0.008f, gi.inventory[14].transform.position.x, 3);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void AnExitChangesTheSceneAndTheItemGoesAlong ()
 	{
 		Quest.Start(Quest.Line("USE", "box", "TAKE(inv_donut)") + Quest.Line("USE", "door", "CHANGE_SCENE(corridor)"), () => {

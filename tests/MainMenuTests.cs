@@ -134,7 +134,7 @@ public class MainMenuTests
 			Application.platform = RuntimePlatform.Android;
 			StandInStore.SetPrice("com.talrinix.game.free.odysseus1.episode1", 3, "EUR");
 		});
-		Assert.Equal("3EUR", GameObject.Find("main_menu_start_episode1").transform.GetChild(0).GetComponent<TextMesh>().text);
+		Assert.Equal("3 EUR", GameObject.Find("main_menu_start_episode1").transform.GetChild(0).GetComponent<TextMesh>().text);
 		Press("main_menu_start_episode1");
 		Assert.Equal(new[] { "com.talrinix.game.free.odysseus1.episode1" }, StandInStore.PurchaseAttempts);
 		Assert.Equal("main_menu", SceneManager.GetActiveScene().name);

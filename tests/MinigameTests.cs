@@ -80,7 +80,9 @@ public class MinigameTests
 		for (int level = 2; level <= 3; level++)
 		{
 			Host.Click(F("c51")); Host.Run(0.5f);
+			Vector3 robot = F("robot").transform.position;
 			Host.Click(F("c61")); Host.Run(0.5f);
+			Assert.Equal(robot, F("robot").transform.position);	// the robot stops once Oddy has won
 			Assert.Equal("S1E1_flashback_minigame_text_appear", State("victoryText"));
 			Host.Run(3f);
 			Assert.Equal(level, Q[engine.S1E1_GAMEBOY_FOUND]);

@@ -55,6 +55,8 @@ public class SpecialModeTests
 		Assert.Equal(T("special_mode_mainmenu_exit"), Key("left"));
 		Assert.Equal(T("special_mode_mainmenu_continue"), Key("right"));
 		Assert.Equal(T("special_mode_mainmenu_continue_notlaunched"), Key("return"));
+		Host.Press(KeyCode.KeypadEnter, 10);	// keypad Enter held: acts once, no error sound for the frames it is down
+		Assert.Null(GameObject.Find("sound_special_error"));
 		for (int i = 0; i < 6; i++) Key("+", 0.02f);
 		Assert.Equal("Speech speed: 3", Host.Log.Last());
 		for (int i = 0; i < 15; i++) Key("-", 0.02f);
@@ -77,6 +79,9 @@ public class SpecialModeTests
 		Key("right");
 		Assert.Equal(T("S1E1_special_locations_intro"), Key("return"));
 		Assert.Equal("S1E1_start_cutscene_01", engine.Instance.currentScene);
+		Assert.Equal(T("special_at_the_inventory"), Key("j"));
+		Assert.Equal(T("special_inventory_empty"), Key("space"));	// nothing to look at in an empty inventory
+		Assert.Equal(T("special_from_the_inventory"), Key("j"));
 		Assert.Equal(T("inv_gameboy"), Key("right"));
 		Assert.Equal(T("inv_card"), Key("right"));
 		Assert.Equal(T("inv_gameboy"), Key("left"));
@@ -88,6 +93,10 @@ public class SpecialModeTests
 		Assert.Equal(T("inv_donut"), Key("right"));
 		Assert.Equal(T("special_inventory_item_selected_01", "inv_donut", "special_inventory_item_selected_02"), Key("up"));
 		Assert.True(game_interface.Instance.inventoryObjectSelected);
+		Assert.Equal(T("inv_gameboy"), Key("left"));
+		Loader.Make("exit", GameObject.Find("objects"), typeof(BoxCollider2D), typeof(Animator), typeof(changeLocationObject));
+		Assert.Equal(T("special_exit"), Key("right"));
+		Assert.Equal(T("special_inventory_item_apply_01", "inv_donut", "special_inventory_item_apply_02"), Key("return"));	// an item is not used on an exit
 		Assert.Equal(T("inv_gameboy"), Key("left"));
 		Assert.Equal(T("special_inventory_item_apply_01", "inv_donut", "special_inventory_item_apply_02", "inv_gameboy", "special_mode_game_char_default", "default_useon^dialogSet^1"), Key("down"));
 		Assert.False(game_interface.Instance.textOnScreen);	// the last phrase said, the subtitle goes by itself
