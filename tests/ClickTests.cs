@@ -10,6 +10,9 @@ public class ClickTests
 
 	static string Text (GameObject go) { return go.GetComponent<TextMesh>().text; }
 
+	// the actions that take count items, the loader's items in turn
+	static string Take (int count) { return string.Join(",", Enumerable.Range(0, count).Select(i => "TAKE(" + Loader.Items[i % Loader.Items.Length] + ")")); }
+
 	[Fact]
 	public void TakesAnItemAndUsesItOnAnObject ()
 	{
@@ -60,9 +63,7 @@ public class ClickTests
 	[Fact]
 	public void NineItemsScrollToASecondPageByArrowAndWheel ()
 	{
-		string take = string.Empty;
-		for (int i = 0; i < 9; i++) take += (i > 0 ? "," : string.Empty) + "TAKE(" + Loader.Items[i] + ")";
-		Quest.Start(Quest.Line("USE", "box", take));
+		Quest.Start(Quest.Line("USE", "box", Take(9)));
 		Quest.Choose("box", "use");
 		Host.Click(gi.itemTaken);
 		float bar = GameObject.Find("inventory_back_square").transform.position.x + 0.008f;
@@ -84,9 +85,7 @@ public class ClickTests
 	[Fact]
 	public void FourteenItemsGoBackToTheirLastPageAndAFifteenthOpensAThird ()
 	{
-		string take = string.Empty;
-		for (int i = 0; i < 14; i++) take += (i > 0 ? "," : string.Empty) + "TAKE(" + Loader.Items[i % 10] + ")";
-		Quest.Start(Quest.Line("USE", "box", take) + Quest.Line("USE", "shelf", "TAKE(inv_card)"));
+		Quest.Start(Quest.Line("USE", "box", Take(14)) + Quest.Line("USE", "shelf", "TAKE(inv_card)"));
 		Quest.Choose("box", "use");
 		Host.Click(gi.itemTaken);
 		Host.Click(GameObject.Find("inventory_button_up"));
