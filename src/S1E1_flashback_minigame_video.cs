@@ -108,14 +108,14 @@ public class S1E1_flashback_minigame_video : MonoBehaviour
 	
 	void setVictory()
 	{
-		if(engine.Instance.globalQuestVariables[35] == 2)
+		if(engine.Instance.globalQuestVariables[engine.S1E1_GAMEBOY_FOUND] == 2)
 		{
-			engine.Instance.globalQuestVariables[35] = 3;
+			engine.Instance.globalQuestVariables[engine.S1E1_GAMEBOY_FOUND] = 3;
 			engine.Instance.checkAction("USE", "S1E1_flashback_house_gameboy_win");
 		}
-		if(engine.Instance.globalQuestVariables[35] == 1)
+		if(engine.Instance.globalQuestVariables[engine.S1E1_GAMEBOY_FOUND] == 1)
 		{
-			engine.Instance.globalQuestVariables[35] = 2;	
+			engine.Instance.globalQuestVariables[engine.S1E1_GAMEBOY_FOUND] = 2;	
 			SceneManager.LoadScene("S1E2_flashback_minigame_video_02");
 		}
 	}

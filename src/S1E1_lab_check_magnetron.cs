@@ -9,11 +9,11 @@ public class S1E1_lab_check_magnetron : MonoBehaviour
     {
 		if(Time.time > counter)
 		{
-			engine.Instance.globalQuestVariables[29] = 0;
+			engine.Instance.globalQuestVariables[engine.S1E1_LAB_EM_NEAR] = 0;
 			counter = Time.time + rate;
 			if(Vector2.Distance(transform.position, targetPoint.transform.position) < 0.4f)
 			{
-				engine.Instance.globalQuestVariables[29] = 1;
+				engine.Instance.globalQuestVariables[engine.S1E1_LAB_EM_NEAR] = 1;
 			}
 		}
     }

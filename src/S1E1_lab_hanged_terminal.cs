@@ -52,9 +52,9 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		string local = "S1E1_terminal_sl_lab";
-		if (engine.Instance.globalQuestVariables[25] == 1)
+		if (engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 1)
 			local = "S1E1_terminal_sl_mess_room";
-		if (engine.Instance.globalQuestVariables[25] == 2 || engine.Instance.globalQuestVariables[25] == 3)
+		if (engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 2 || engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 3)
 			local = "S1E1_terminal_sl_cabin";
 
 		if (normalTerminal) {
@@ -121,14 +121,14 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 			messRoomButtonsCheckButton (buttonType);
 
 		if (buttonType == "S1E1_lab_hanged_terminal_intercom_test") {
-			if (engine.Instance.globalQuestVariables[20] == 0)
+			if (engine.Instance.globalQuestVariables[engine.S1E1_ALLOWED] == 0)
 				engine.Instance.checkAction("USE", "S1E1_lab_intercom_test_from_hanged_terminal");
-			if (engine.Instance.globalQuestVariables[20] > 0)
+			if (engine.Instance.globalQuestVariables[engine.S1E1_ALLOWED] > 0)
 				engine.Instance.checkAction("USE", "S1E1_intercom_no_more_jokes");
 	}
 
 		if (buttonType == "S1E1_minigame_hack_service_terminal") {
-			engine.Instance.globalQuestVariables[28] = 5;
+			engine.Instance.globalQuestVariables[engine.S1E1_FOUND_SERVICE_TERMINAL_PROBLEM] = 5;
 			hackServiceButton.SetActive (false);
 			hackServiceText.SetActive (true);
 			hackServiceLoadingBar.SetActive (true);
@@ -136,7 +136,7 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 		}
 
 		if (buttonType == "S1E1_minigame_service_settings_camera") {
-			if (engine.Instance.globalQuestVariables[45] == 1) {
+			if (engine.Instance.globalQuestVariables[engine.S1E1_CAMERAS_ACCESS] == 1) {
 				enableScreen("code_screen");
 				return;
 			}
@@ -246,7 +246,7 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 			} else {
 				GameObject.Find ("scene_05_terminal_code_board").GetComponent<Animator>().Play("access_code_granted");
 				codeFound = true;
-				engine.Instance.globalQuestVariables[45] = 2;
+				engine.Instance.globalQuestVariables[engine.S1E1_CAMERAS_ACCESS] = 2;
 				engine.Instance.playSoundByID ("minigame_success");
 				engine.Instance.checkAction ("USE", "S1E1_get_password_to_camera");
 				Invoke ("hideCodeScreen", 2f);
@@ -277,10 +277,10 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 		}
 
 		if (tag == "access") {
-			if (engine.Instance.globalQuestVariables[45] == 0)
+			if (engine.Instance.globalQuestVariables[engine.S1E1_CAMERAS_ACCESS] == 0)
 				engine.Instance.rootObj.GetComponent<setSubtitles>().character_say ("S1E1_minigame_infobase_bind_camera_access");
-			if (engine.Instance.globalQuestVariables[45] < 1)
-				engine.Instance.globalQuestVariables[45] = 1;
+			if (engine.Instance.globalQuestVariables[engine.S1E1_CAMERAS_ACCESS] < 1)
+				engine.Instance.globalQuestVariables[engine.S1E1_CAMERAS_ACCESS] = 1;
 			engine.Instance.checkAction ("USE", "S1E1_found_cameras_for_tips");
 		}
 		if (tag == "mailru")
@@ -333,34 +333,34 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 				cameraItems[i].SetActive (false);
 
 		if (cameraNum == 1) {
-			if (engine.Instance.globalQuestVariables[48] == 1)
-				cameraItems[7].SetActive (true);
-			if (engine.Instance.globalQuestVariables[49] > 0)
-				cameraItems[8].SetActive (true);
-			if (engine.Instance.globalQuestVariables[49] > 1)
-				cameraItems[9].SetActive (true);
-			if (engine.Instance.globalQuestVariables[25] == 3)
-				cameraItems[11].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_REPAIR_NIPPERS] == 1)
+				cameraItems[NIPPERS].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_REPAIR_LAPTOP] > 0)
+				cameraItems[TERMINAL].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_REPAIR_LAPTOP] > 1)
+				cameraItems[TERMINAL_CABLE].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 3)
+				cameraItems[ODDY_REPAIR].SetActive (true);
 		}
 		if (cameraNum == 2) {
-			if (engine.Instance.globalQuestVariables[47] == 1)
-				cameraItems[5].SetActive (true);
-			if (engine.Instance.globalQuestVariables[47] == 2)
-				cameraItems[6].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_CABIN_CURTAINS] == 1)
+				cameraItems[MONITOR].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_CABIN_CURTAINS] == 2)
+				cameraItems[CURTAIN].SetActive (true);
 		}
 		if (cameraNum == 3) {
-			if (engine.Instance.globalQuestVariables[30] == 1 && engine.Instance.globalQuestVariables[25] != 1) {
-				cameraItems[0].SetActive (true);
-				cameraItems[1].SetActive (true);
-				cameraItems[2].SetActive (true);
-				engine.Instance.globalQuestVariables[30] = 2;
+			if (engine.Instance.globalQuestVariables[engine.S1E1_FIND_ROOMBA] == 1 && engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] != 1) {
+				cameraItems[ROOMBA].SetActive (true);
+				cameraItems[ROOMBA_DOOR].SetActive (true);
+				cameraItems[ROOMBA_DOOR_HOLE].SetActive (true);
+				engine.Instance.globalQuestVariables[engine.S1E1_FIND_ROOMBA] = 2;
 			}
-			if (engine.Instance.globalQuestVariables[26] == 2)
-				cameraItems[3].SetActive (true);
-			if (engine.Instance.globalQuestVariables[46] == 0)
-				cameraItems[4].SetActive (true);
-			if (engine.Instance.globalQuestVariables[25] == 1)
-				cameraItems[10].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.MESS_ROOM_READY_TO_REPAIR] == 2)
+				cameraItems[BARTON].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.S1E1_COLLECT_ARBALET] == 0)
+				cameraItems[ARBALET].SetActive (true);
+			if (engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 1)
+				cameraItems[ODDY_MESS_ROOM].SetActive (true);
 		}
 
 		if (Application.platform == RuntimePlatform.Android) {
@@ -375,7 +375,7 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 			hackServiceButton.SetActive (false);
 			hackServiceText.SetActive (false);
 			hackServiceLoadingBar.SetActive (false);
-			if (engine.Instance.globalQuestVariables[28] == 4 && engine.Instance.globalQuestVariables[25] == 3)
+			if (engine.Instance.globalQuestVariables[engine.S1E1_FOUND_SERVICE_TERMINAL_PROBLEM] == 4 && engine.Instance.globalQuestVariables[engine.TERMINAL_LOCATION] == 3)
 				hackServiceButton.SetActive (true);
 			textPrintString.GetComponent<terminal_cursor>().setNewText (textBase.Instance.getTextByID ("S1E1_lab_terminal_ok_text", 100) + "\n\n\n>");
 		}
@@ -447,19 +447,19 @@ public class S1E1_lab_hanged_terminal : MonoBehaviour {
 		refreshVolume (0);
 	}
 	void refreshVolume (int vol) {
-		if (engine.Instance.globalQuestVariables[17] == 0)
-			engine.Instance.globalQuestVariables[17] = 4;
+		if (engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] == 0)
+			engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] = 4;
 
-		engine.Instance.globalQuestVariables[17] += vol;
+		engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] += vol;
 
-		if (engine.Instance.globalQuestVariables[17] < 1)
-			engine.Instance.globalQuestVariables[17] = 1;
-		if (engine.Instance.globalQuestVariables[17] > 8)
-			engine.Instance.globalQuestVariables[17] = 8;
+		if (engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] < 1)
+			engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] = 1;
+		if (engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] > 8)
+			engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME] = 8;
 		
 		for (int i = 0; i < volumes.transform.childCount; i++) {
 			volumes.transform.GetChild(i).GetComponent<SpriteRenderer>().color = new Color (0,0,0,0.3f);
-			if (i < engine.Instance.globalQuestVariables[17])
+			if (i < engine.Instance.globalQuestVariables[engine.INTERCOM_VOLUME])
 				volumes.transform.GetChild(i).GetComponent<SpriteRenderer>().color = new Color (1,1,1,1);
 		}
 	}

@@ -14,7 +14,7 @@ public class S1E1_lab_pins : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (engine.Instance.globalQuestVariables[53] == 2)
+		if (engine.Instance.globalQuestVariables[engine.S1E1_LAB_PINS] == 2)
 			setPositions ();
 	}
 
@@ -31,9 +31,9 @@ public class S1E1_lab_pins : MonoBehaviour {
 	public void checkButton (GameObject element) {
 		if (victory)
 			return;
-		if (engine.Instance.globalQuestVariables[53] == 0)
+		if (engine.Instance.globalQuestVariables[engine.S1E1_LAB_PINS] == 0)
 			return;
-		if (engine.Instance.globalQuestVariables[53] == 1) {
+		if (engine.Instance.globalQuestVariables[engine.S1E1_LAB_PINS] == 1) {
 			engine.Instance.checkAction ("TALK", "S1E1_lab_pins_nofan");
 			return;
 		}

@@ -64,7 +64,7 @@ public class S1E2_minigame_console : MonoBehaviour
 			saveString += value.ToString ();
 		}
 
- 		engine.Instance.globalQuestVariables [68] = int.Parse(saveString);
+ 		engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_1] = int.Parse(saveString);
 		Debug.Log(int.Parse(saveString));
 
 		saveString = string.Empty;
@@ -76,7 +76,7 @@ public class S1E2_minigame_console : MonoBehaviour
 			saveString += value.ToString ();
 		}
 
-		engine.Instance.globalQuestVariables [69] = int.Parse(saveString);
+		engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_2] = int.Parse(saveString);
 		Debug.Log(int.Parse(saveString));
 
 		saveString = string.Empty;
@@ -88,14 +88,14 @@ public class S1E2_minigame_console : MonoBehaviour
 			saveString += value.ToString ();
 		}
 
-		engine.Instance.globalQuestVariables [70] = int.Parse(saveString);
+		engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_3] = int.Parse(saveString);
 		Debug.Log(int.Parse(saveString));
 
 	}
 
 	private void loadPosition()
 	{
-		string loadString = engine.Instance.globalQuestVariables [68].ToString();
+		string loadString = engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_1].ToString();
 
 		if (loadString == "0") 
 		{
@@ -113,7 +113,7 @@ public class S1E2_minigame_console : MonoBehaviour
 			GameObject.Find ("block" + block).transform.GetChild (0).GetComponent <TextMesh> ().text = numberToLetter (pos);
 		}
 
-		loadString = engine.Instance.globalQuestVariables [69].ToString();
+		loadString = engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_2].ToString();
 
 		if (loadString == "0") 
 		{
@@ -129,7 +129,7 @@ public class S1E2_minigame_console : MonoBehaviour
 			GameObject.Find ("block" + block).transform.GetChild (0).GetComponent <TextMesh> ().text = numberToLetter (pos);
 		}
 
-		loadString = engine.Instance.globalQuestVariables [70].ToString();
+		loadString = engine.Instance.globalQuestVariables [engine.S1E2_CONSOLE_POSITION_3].ToString();
 
 		if (loadString == "0") 
 		{

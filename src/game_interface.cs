@@ -257,9 +257,9 @@ public class game_interface : MonoBehaviour
             onMouseName.transform.position = new Vector2(0, -100);
 
             // u_raz quest hack
-            if (engine.Instance.globalQuestVariables[78] == 4)
+            if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 4)
             {
-                engine.Instance.globalQuestVariables[78] = 5;
+                engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 5;
             }
             
             // pivot check
@@ -369,9 +369,9 @@ public class game_interface : MonoBehaviour
         holdInventoryBar.GetComponent<Animator>().Play("empty");
 
         // u_raz quest hack
-        if (engine.Instance.globalQuestVariables[78] == 2)
+        if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 2)
         {
-            engine.Instance.globalQuestVariables[78] = 3;
+            engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 3;
         }
         
         if (inventoryObjectSelected)
@@ -379,9 +379,9 @@ public class game_interface : MonoBehaviour
             if (currentInventoryActiveObject.name == currentObject.name)
             {
                 // u_raz quest hack
-                if (engine.Instance.globalQuestVariables[78] == 8)
+                if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 8)
                 {
-                    engine.Instance.globalQuestVariables[78] = 11;
+                    engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 11;
                 }
 
                 actionInterface.transform.position = new Vector2(inventoryObject.transform.GetChild(0).transform.position.x - 1.2f,
@@ -424,9 +424,9 @@ public class game_interface : MonoBehaviour
         if (openActionInterface)
         {
             // u_raz quest hack
-            if (engine.Instance.globalQuestVariables[78] == 8)
+            if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 8)
             {
-                engine.Instance.globalQuestVariables[78] = 11;
+                engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 11;
             }
 
             actionInterface.transform.position = new Vector2(inventoryObject.transform.GetChild(0).transform.position.x - 1.2f,
@@ -482,9 +482,9 @@ public class game_interface : MonoBehaviour
         holdInventoryBar.GetComponent<Animator>().Play("holdInventoryBarFill");
 
         // u_raz quest hack
-        if (engine.Instance.globalQuestVariables[78] == 8)
+        if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 8)
         {
-            engine.Instance.globalQuestVariables[78] = 9;
+            engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 9;
         }
     }
 
@@ -709,9 +709,9 @@ public class game_interface : MonoBehaviour
             DestroyObject(selectedInvItem);
 
         // u_raz quest hack
-        if (engine.Instance.globalQuestVariables[78] == 4)
+        if (engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] == 4)
         {
-            engine.Instance.globalQuestVariables[78] = 1;
+            engine.Instance.globalQuestVariables[engine.S1E0_TUTORIAL] = 1;
         }
     }
 
@@ -993,7 +993,7 @@ public class game_interface : MonoBehaviour
         }
 
         // story tips
-        string currentGroupNum = engine.Instance.globalQuestVariables[56].ToString();
+        string currentGroupNum = engine.Instance.globalQuestVariables[engine.CURRENT_EPISODE].ToString();
         if (currentGroupNum == "0" || currentGroupNum == "1")
             currentGroupNum = string.Empty;
 

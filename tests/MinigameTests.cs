@@ -93,7 +93,7 @@ public class MinigameTests
 	}
 
 	[Fact]
-	public void MagnetronWithinReachOfItsTargetSetsQuestVariable29 ()
+	public void MagnetronWithinReachOfItsTargetSetsLabEmNear ()
 	{
 		Play(1, "S1E1_lab", root => Make("magnetron", root, -2, 0).AddComponent<S1E1_lab_check_magnetron>().targetPoint = Make("target", root, 1, 0));
 		foreach (float x in new[] { -2f, 0.7f, 0.5f })
@@ -294,7 +294,7 @@ public class MinigameTests
 		string code = "EJIDAHKGLBCF";
 		for (int i = 0; i < 12; i++)
 			for (int k = 0; k < code[i] - 'A'; k++) Host.Click(F("block" + (i + 1)));
-		Assert.Equal(new[] { 14191813, 10172016, 21111215 }, new[] { Q[68], Q[69], Q[70] });
+		Assert.Equal(new[] { 14191813, 10172016, 21111215 }, new[] { Q[engine.S1E2_CONSOLE_POSITION_1], Q[engine.S1E2_CONSOLE_POSITION_2], Q[engine.S1E2_CONSOLE_POSITION_3] });
 		engine.Instance.changeScene("S1E2_nav_server");
 		Host.Frame();
 		engine.Instance.changeScene("S1E2_minigame_console");

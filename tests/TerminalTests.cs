@@ -115,10 +115,10 @@ public class TerminalTests
 		Click("S1E1_minigame_service_settings");
 		Click("S1E1_minigame_service_settings_mess_room");
 		for (int i = 1; i < 5; i++) Click("S1E1_minigame_mess_room_light_0" + i + "_on");
-		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Q[21], Q[22], Q[23], Q[24] });
+		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { Q[engine.S1E1_MESS_ROOM_LIGHT_1], Q[engine.S1E1_MESS_ROOM_LIGHT_2], Q[engine.S1E1_MESS_ROOM_LIGHT_3], Q[engine.S1E1_MESS_ROOM_LIGHT_4] });
 		Assert.Null(GameObject.Find("S1E1_minigame_mess_room_light_02_on"));
 		Click("S1E1_minigame_mess_room_light_02_off");
-		Assert.Equal(0, Q[22]);
+		Assert.Equal(0, Q[engine.S1E1_MESS_ROOM_LIGHT_2]);
 		Assert.NotNull(GameObject.Find("S1E1_minigame_mess_room_light_02_on"));
 
 		Click("S1E1_minigame_service_settings_lab");
