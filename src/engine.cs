@@ -313,7 +313,7 @@ public class engine : MonoBehaviour {
 		for(int i=0;i<=logic_conditions_counter;i++){
 			if(currentAction==logicConditions[i,0]){
 				if((currentObject==logicConditions[i,1] || logicConditions[i,1]=="ANY_OBJECT") &&checkObjectConditions(logicConditions[i,2])){
-					if(logicConditions[i,1]=="ANY_OBJECT" && textBase.Instance.getTextByID(currentObject+"_"+currentAction,S1E1_FIND_ROOMBA)!="not_found") {
+					if(logicConditions[i,1]=="ANY_OBJECT" && textBase.Instance.getTextByID(currentObject+"_"+currentAction,30)!="not_found") {
 						implementActions("TALK("+textBase.Instance.getTextFullID(currentObject+"_"+currentAction+"^dialogSet^1")+")");
 						return;
 					}
@@ -702,7 +702,7 @@ public class engine : MonoBehaviour {
 	}
 	
 	private void sayLocationName(){
-		if(textBase.Instance.getTextByID("special_location_name_"+currentScene,S1E1_FIND_ROOMBA)=="not_found"){ return;}
+		if(textBase.Instance.getTextByID("special_location_name_"+currentScene,30)=="not_found"){ return;}
 		textToVoice.GetComponent<TestVoice>().sayText("special_location_name_"+currentScene);
 	}
 	
