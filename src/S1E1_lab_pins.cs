@@ -21,7 +21,7 @@ public class S1E1_lab_pins : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if (onMouse != null) {
-			Vector2 pos = (Vector2)Camera.main.ScreenToWorldPoint (Input.mousePosition);
+			Vector2 pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			onMouse.transform.position = new Vector2 (pos.x, pos.y);
 		}
 		if (victory)

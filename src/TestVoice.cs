@@ -41,14 +41,14 @@ public class TestVoice : MonoBehaviour {
 		if (textId.Contains ("%%")) {
 			
 			
-			string[] fromR = textId.Split (new String[]{"%%"}, StringSplitOptions.None);
-			string idTx = fromR [0];
+			string[] parts_of_id = textId.Split (new String[]{"%%"}, StringSplitOptions.None);
+			string type = parts_of_id [0];
 
-			if (idTx == "intercom_enabling" || idTx == "intercom" || idTx == "barton" || idTx == "robot_diet" || idTx == "robot_barton" || idTx == "intercom_point" ) {
+			if (type == "intercom_enabling" || type == "intercom" || type == "barton" || type == "robot_diet" || type == "robot_barton" || type == "intercom_point" ) {
 				asCur = specialMode.Instance.ASBarton;
 			}
 
-			if (idTx == "door" || idTx == "screen_panel_comp" || idTx == "coffee_machine" ) {
+			if (type == "door" || type == "screen_panel_comp" || type == "coffee_machine" ) {
 				asCur = specialMode.Instance.ASComputer;
 			}
 

@@ -72,8 +72,7 @@ public class eps : MonoBehaviour {
 
     public string getEpisodePrice(int epNum)
     {
-        string pri = myIAp.getPrice(epNum);
-        return pri;
+        return myIAp.getPrice(epNum);
     }
 }
 [System.Serializable]

@@ -138,7 +138,7 @@ public class game_interface : MonoBehaviour
     {
         float sx = Camera.main.pixelWidth;
         float sy = Camera.main.pixelHeight;
-        asp = sx / (float)sy;
+        asp = sx / sy;
 
         // air curing screen back offset
         screenShiftObject.transform.parent.transform.position = new Vector2(Camera.main.transform.position.x, Camera.main.transform.position.y);

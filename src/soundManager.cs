@@ -54,7 +54,7 @@ public class soundManager : MonoBehaviour {
 		GameObject newSound = (GameObject) Instantiate(soundSystem, Camera.main.transform.position, soundSystem.transform.rotation);
 		newSound.transform.parent = engine.Instance.soundContainer.transform;
 		newSound.name = "sound_"+sound_id;
-		newSound.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("sounds" + "/" + sound_id) as AudioClip;
+		newSound.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("sounds/" + sound_id);
 		if (sound_id.Contains("loop")) {
 			newSound.GetComponent<AudioSource>().loop = true;
 			newSound.GetComponent<destroySound>().destroyTime = 300;
@@ -85,7 +85,7 @@ public class soundManager : MonoBehaviour {
 		musicObject.transform.parent = engine.Instance.soundContainer.transform;
 		musicObject.name = "sound_"+music_id;
 		musicObject.AddComponent<isMusic>();
-		musicObject.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("music" + "/" + music_id) as AudioClip;
+		musicObject.GetComponent<AudioSource>().clip = (AudioClip)Resources.Load("music/" + music_id);
 		musicObject.GetComponent<AudioSource>().volume = 1.0f;
 		musicObject.GetComponent<AudioSource>().bypassReverbZones = true;
 		engine.Instance.currentMusic = music_id;

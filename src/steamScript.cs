@@ -24,18 +24,18 @@ public class steamScript : MonoBehaviour {
 	}
 	private void OnAchievementStored(UserAchievementStored_t pCallback)
 	{
-		Debug.Log (("Achievement '" + pCallback.m_rgchAchievementName + "' callback"));
+		Debug.Log ("Achievement '" + pCallback.m_rgchAchievementName + "' callback");
 		
 		// make sure it's for us
 		if ((ulong)m_GameID == pCallback.m_nGameID)
 		{
 			if (pCallback.m_nMaxProgress == 0)
 			{
-				Debug.Log (("Achievement '" + pCallback.m_rgchAchievementName + "' unlocked!"));
+				Debug.Log ("Achievement '" + pCallback.m_rgchAchievementName + "' unlocked!");
 			}
 			else
 			{
-				Debug.Log (("Achievement '" + pCallback.m_rgchAchievementName + "' progress callback, (" + pCallback.m_nCurProgress + "," + pCallback.m_nMaxProgress + ")"));
+				Debug.Log ("Achievement '" + pCallback.m_rgchAchievementName + "' progress callback, (" + pCallback.m_nCurProgress + "," + pCallback.m_nMaxProgress + ")");
 			}
 		}
 	}
@@ -44,8 +44,7 @@ public class steamScript : MonoBehaviour {
 		
 	}
 	public void setAchivement (int achivementNum){
-		string achivementName=string.Empty;
-		achivementName="odysseus_S1E1_ach"+(achivementNum+1).ToString("00");
+		string achivementName="odysseus_S1E1_ach"+(achivementNum+1).ToString("00");
 		if (SteamManager.Initialized)
 		{
 			Debug.Log ("Steam ach:"+achivementName);
