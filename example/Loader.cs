@@ -90,7 +90,7 @@ public static class Loader
 		gi.inventory_item_active = Make("inventory_item_active", shift, typeof(SpriteRenderer));
 		gi.holdInventoryBar = Make("holdInventoryBar", shift, typeof(Animator));
 		gi.task = Make("task", shift, typeof(Animator));
-		Text("task_text", Text("task_text", gi.task));
+		Text("task_text", gi.task);
 		Make("task_new", gi.task);
 		Make("task_complete", gi.task);
 		Make("task_flashback", gi.task);

@@ -1,4 +1,4 @@
-// Oddy (issue 6): he walks to what the player chose, and the action runs when he arrives.
+// Oddy: he walks to what the player chose, and the action runs when he arrives.
 using System;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Clicks (issue 7): scene objects, items, exits and buttons, as the player gives them.
+// Clicks: scene objects, items, exits and buttons, as the player gives them.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Jobs 21-31: the minigames in scenes built as theirs would be, played through the loop and clicks.
+// The minigames in scenes built as theirs would be, played through the loop and clicks.
 using System;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// Issue 11: episode purchases through the store, achievements, and the platform services.
+// Episode purchases through the store, achievements, and the platform services.
 using Facebook.Unity;
 using Steamworks;
 using UnityEngine;

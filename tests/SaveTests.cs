@@ -1,4 +1,4 @@
-// Issue 3: saves, options and bought episodes kept on disc, read back through the game.
+// Saves, options and bought episodes kept on disc, read back through the game.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

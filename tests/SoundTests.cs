@@ -1,4 +1,4 @@
-// Issue 9: sounds and music (job 16).
+// Sounds and music.
 using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;

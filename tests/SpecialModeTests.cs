@@ -1,4 +1,4 @@
-// The special mode for blind players (issue 13): the game played by keys and heard through the speech stand-in.
+// The special mode for blind players: the game played by keys and heard through the speech stand-in.
 using System.Linq;
 using Crosstales.RTVoice;
 using UnityEngine;
@@ -39,8 +39,7 @@ public class SpecialModeTests
 	[Fact]
 	public void ThreeSpacesTurnItOnAndTheMenuIsWalkedByVoiceOnePhraseAtATime ()
 	{
-		string[] on = Start();
-		Assert.Equal(T("special_mode_activated"), on);
+		Assert.Equal(T("special_mode_activated"), Start());
 		// queued phrases follow in order; Left Ctrl silences one and goes on to the next at once
 		Assert.Equal(T("special_mode_you_are_in"), Key("left ctrl", 0.02f));
 		Assert.Equal(T("special_mode_mainmenu_main_screen"), Key("left ctrl", 2f));

@@ -1,4 +1,4 @@
-// Issue 10: the lab hanged terminal (job 20), driven by clicks on its buttons.
+// The lab hanged terminal, driven by clicks on its buttons.
 using System;
 using UnityEngine;
 using Xunit;
